@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+public class TypeHelp
+{
+    public static Type _GetType(string TypeName)
+    {
+        // Returns null when the name cannot be resolved. A name that is not assembly-qualified is
+        // searched only in the calling assembly and mscorlib.
+        Type _Type = Type.GetType(TypeName);
+        return _Type;
+    }
+}
