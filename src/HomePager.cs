@@ -4,9 +4,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 using UnityEngine.Purchasing;
-using LMDraraLorsPixelPictures;
 using UnityEngine.Advertisements;
-using UnityEngine.iOS;
 /// <summary>
 /// 首页
 /// </summary>
