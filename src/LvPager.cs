@@ -209,7 +209,7 @@ public class LvPager : BasePager<LvPager> {
         _Text_NowLevel.text = "Lv " + _scenelevel;
         //获取关卡已玩次数
         StaticPlayerPrefs.NowLevelPlayedNumber(_scenelevel, PlayedNumberState.getNumber);
-        // Shows the count as stored before this play; SetDefetedAndVictoryPanel sends setNumber
+        // Shows the count as stored before this play; SetDefetedAndVictoryPanel sends addOne
         // only when a result panel opens.
         _Text_playedNumber.text = StaticPlayerPrefs.lvPlayedNumber.ToString();
 
@@ -286,7 +286,7 @@ public class LvPager : BasePager<LvPager> {
         StaticPlayerPrefs.ShowInterADsCount();
         // Runs on both a win and a loss, so a play is counted only when it ends in a result, never
         // when the player quits from pause.
-        StaticPlayerPrefs.NowLevelPlayedNumber(_scenelevel, PlayedNumberState.setNumber);
+        StaticPlayerPrefs.NowLevelPlayedNumber(_scenelevel, PlayedNumberState.addOne);
         if (isSuccess) {
             //成功播放胜利音效
             SingleFramework<AudioControl>.Instance.PlayVictoryAudio();
