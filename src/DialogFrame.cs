@@ -229,9 +229,8 @@ public class DialogFrame : MonoBehaviour
         conversitionItem.result = false;
         if (conversitionItem._dlg_Result != null)
         {
-            // The callback gets true here as well; the choice itself is only carried by
-            // conversitionItem.result.
-            conversitionItem._dlg_Result(true);
+            // The callback gets false, the same choice as conversitionItem.result.
+            conversitionItem._dlg_Result(false);
         }
     }
 
