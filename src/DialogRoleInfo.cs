@@ -43,7 +43,10 @@ public class DialogRoleInfo
 	
 	public SentenceItem DeQueueContent()
 	{
-		// Throws on an empty queue, so callers check isEmpty first.
-		return content.Dequeue();
+		// Throws on an empty queue, so callers check isEmpty first. The sentence takes the role's
+		// posFlag as it is when the sentence is taken.
+		SentenceItem item = content.Dequeue();
+		item.posFlag = posFlag;
+		return item;
 	}
 }

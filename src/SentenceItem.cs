@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// DialogRoleInfo fills sid, name and photo from the owning role.
+/// DialogRoleInfo fills sid, name and photo from the owning role, and posFlag when the sentence is
+/// taken from it.
 /// </summary>
 public class SentenceItem
 {
