@@ -196,16 +196,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A shader asset by name; the host makes the project's own, Find knows the engine's built-in ones.</summary>
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> loaded = new Dictionary<string, Shader>();
-        Shader(string name) { this.name = name; }
-        /// <summary>Nothing is drawn, so every shader name is there: one Shader object a name.</summary>
+        static readonly Dictionary<string, Shader> builtIn = new[] { "Standard", "Sprites/Default", "UI/Default", "Particles/Additive" }
+            .ToDictionary(n => n, n => new Shader(n));
+        public Shader(string name) { this.name = name; }
+        /// <summary>The built-in shader of that name, or null.</summary>
         public static Shader Find(string name)
         {
             Shader s;
-            if (!loaded.TryGetValue(name, out s)) loaded[name] = s = new Shader(name);
-            return s;
+            return builtIn.TryGetValue(name, out s) ? s : null;
         }
     }
 
@@ -273,10 +274,10 @@ namespace UnityEngine
             return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, 0);
         }
 
-        internal Vector2 WorldToScreen(Vector3 w)
+        public Vector3 WorldToScreenPoint(Vector3 w)
         {
             Vector3 c = transform.position;
-            return new Vector2(Screen.width / 2f + (w.x - c.x) / UnitsPerPixel, Screen.height / 2f + (w.y - c.y) / UnitsPerPixel);
+            return new Vector3(Screen.width / 2f + (w.x - c.x) / UnitsPerPixel, Screen.height / 2f + (w.y - c.y) / UnitsPerPixel, w.z - c.z);
         }
     }
 

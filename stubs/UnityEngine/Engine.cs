@@ -132,7 +132,8 @@ namespace UnityEngine
         #endregion
 
         #region the tree
-        internal static IEnumerable<GameObject> Roots() { return roots.Where(r => !r.destroyed).ToList(); }
+        /// <summary>The scene's top objects, the kept ones included, in order.</summary>
+        public static IEnumerable<GameObject> Roots() { return roots.Where(r => !r.destroyed).ToList(); }
         internal static IEnumerable<Component> SceneComponents() { return components.Where(c => !c.destroyed).ToList(); }
         static IEnumerable<MonoBehaviour> Behaviours() { return components.OfType<MonoBehaviour>().Where(c => !c.destroyed).ToList(); }
 
