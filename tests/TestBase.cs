@@ -32,6 +32,7 @@ namespace Tests
             StaticPlayerPrefs.lvPlayedNumber = 0;
             Z_WuDiTest.isWuDi = false;
             UnityEngine.Purchasing.Store.answerPaid = false;
+            GoogleRank.reportedScore = 0;
         }
 
         public void Dispose()

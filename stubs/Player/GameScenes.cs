@@ -214,7 +214,7 @@ namespace Player
 
             GameObject player = Image("Player", canvas, -100, 0, 60, 60).gameObject;
             player.Add<BoxCollider2D>().size = new Vector2(60, 60);
-            player.Add<Rigidbody2D>();
+            player.Add<Rigidbody2D>().gravityScale = 0.5f;
             player.Add<Animation>();
             Transform pieces = UI("DeathPieces", player.transform).Inactive().transform;
             for (int i = 0; i < 4; i++) Image("Piece_" + i, pieces, i % 2 * 30 - 15, i / 2 * 30 - 15, 30, 30).gameObject.Add<Rigidbody2D>();
