@@ -105,6 +105,9 @@ public class CNums : MonoBehaviour
                    img.GetComponent<C_Gradient>().SetBaseInfo(StartColor, EndColor, gradientDir);
                }
                img.gameObject.SetActive(true);
+               // The images rotate through the queues, so each one shown goes last among its
+               // siblings to keep the digits in order.
+               img.transform.SetAsLastSibling();
                queueOnItems.Enqueue(img);
            }    
         
