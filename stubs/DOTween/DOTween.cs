@@ -1,6 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): the tweens that the game's scripts start. Each runs linearly
 // over the engine's frames from the value it starts at, then calls its OnComplete; a tween whose
-// target was destroyed is dropped.
+// target was destroyed is dropped, and one that throws is logged and dropped.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,10 +55,17 @@ namespace DG.Tweening
                 }
                 t.elapsed += dt;
                 bool done = t.elapsed >= t.duration - 1e-5f;
-                t.apply(done ? 1 : t.elapsed / t.duration);
-                if (!done) continue;
-                tweens.Remove(t);
-                if (t.onComplete != null) t.onComplete();
+                if (done) tweens.Remove(t);
+                try
+                {
+                    t.apply(done ? 1 : t.elapsed / t.duration);
+                    if (done && t.onComplete != null) t.onComplete();
+                }
+                catch (Exception e)
+                {
+                    tweens.Remove(t);
+                    Debug.LogException(e);
+                }
             }
         }
 

@@ -150,6 +150,7 @@ namespace Player
         static string Describe(object o)
         {
             if (o == null || o is UnityEngine.Object || o is string || o.GetType().IsPrimitive) return o == null ? "null" : o.ToString();
+            if (o is System.Collections.IEnumerable) return "[" + string.Join(", ", ((System.Collections.IEnumerable)o).Cast<object>().Select(Describe)) + "]";
             return "{" + string.Join(", ", o.GetType().GetFields().Select(f => f.Name + "=" + f.GetValue(o))) + "}";
         }
 
@@ -181,6 +182,8 @@ namespace Player
                     if (i.fillAmount < 1) s += " fill=" + F(i.fillAmount);
                     if (i.color != Color.white) s += " color=" + i.color;
                 }
+                if (c is Graphic && ((Graphic)c).vertices.Select(v => (Color)v.color).Distinct().Count() > 1)
+                    s += " vertex colours=" + (Color)((Graphic)c).vertices.First().color + ".." + (Color)((Graphic)c).vertices.Skip(2).First().color;
                 if (c is SpriteRenderer && ((SpriteRenderer)c).color != Color.white) s += " color=" + ((SpriteRenderer)c).color;
                 if (c is Toggle) s += ((Toggle)c).isOn ? " on" : " off";
                 if (c is CanvasGroup) s += " alpha=" + F(((CanvasGroup)c).alpha);
@@ -193,6 +196,8 @@ namespace Player
             }
             if (go.GetComponent<Rigidbody2D>() != null || go.GetComponent<Collider2D>() != null || go.GetComponent<Collider>() != null)
                 s += " pos=(" + F(go.transform.position.x) + ", " + F(go.transform.position.y) + ")";
+            else if (go.GetComponent<Graphic>() != null || go.GetComponent<Selectable>() != null)
+                s += " at=(" + F(ScreenPoint(go).x) + ", " + F(ScreenPoint(go).y) + ")";
             if (Math.Abs(go.transform.localRotation.zAngle) > 0.5f) s += " angle=" + F(go.transform.localRotation.zAngle);
             if (go.tag != "Untagged") s += " tag=" + go.tag;
             if (go.layer != 0) s += " layer=" + go.layer;

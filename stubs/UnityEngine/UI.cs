@@ -220,6 +220,7 @@ namespace UnityEngine.UI
     {
         protected Graphic graphic { get { return GetComponent<Graphic>(); } }
         void OnEnable() { if (graphic != null) graphic.SetVerticesDirty(); }
+        void OnDisable() { if (graphic != null) graphic.SetVerticesDirty(); }
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
