@@ -69,6 +69,15 @@ namespace Player
             };
         }
 
+        /// <summary>What Home and the levels share: ColorsHandler, AudioControl, the camera and the canvas.</summary>
+        static Transform GameCanvas()
+        {
+            ColorsHandler();
+            AudioControl();
+            MainCamera();
+            return Canvas("Canvas").transform;
+        }
+
         static void Loading()
         {
             MainCamera();
@@ -79,10 +88,7 @@ namespace Player
 
         static void Home()
         {
-            ColorsHandler();
-            AudioControl();
-            MainCamera();
-            Transform canvas = Canvas("Canvas").transform;
+            Transform canvas = GameCanvas();
 
             GameObject home = UI("HomePager", canvas, 0, 0, 1080, 1920);
             Transform page = UI("HomePage", home.transform, 0, 0, 1080, 1920).transform;
@@ -159,10 +165,7 @@ namespace Player
         /// scrolls left.</summary>
         static void Level(int n)
         {
-            ColorsHandler();
-            AudioControl();
-            MainCamera();
-            Transform canvas = Canvas("Canvas").transform;
+            Transform canvas = GameCanvas();
 
             GameObject pager = UI("LvPager", canvas, 0, 0, 1080, 1920);
             Transform page = UI("LvPage", pager.transform, 0, 0, 1080, 1920).transform;

@@ -253,7 +253,6 @@ namespace UnityEngine
             if (points.Count > count) points.RemoveRange(count, points.Count - count);
         }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     /// <summary>An orthographic camera: the screen's height spans twice orthographicSize world units.</summary>
