@@ -63,7 +63,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        internal static readonly HashSet<string> contacts = new HashSet<string>();
+        internal static readonly HashSet<Tuple<Collider2D, Collider2D>> contacts = new HashSet<Tuple<Collider2D, Collider2D>>();
 
         /// <summary>Moves the bodies, pushes dynamic bodies out of solid boxes, and sends the enter and exit messages of overlaps.</summary>
         internal static void Step(float dt)
@@ -75,7 +75,7 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
             List<Collider2D> cols = Engine.SceneComponents().OfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToList();
-            HashSet<string> now = new HashSet<string>();
+            HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
             for (int i = 0; i < cols.Count; i++)
             {
                 for (int j = i + 1; j < cols.Count; j++)
@@ -87,7 +87,7 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool dynamic = (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
                     if (!trigger && !dynamic) continue;
-                    string key = a.GetHashCode() + ":" + b.GetHashCode();
+                    Tuple<Collider2D, Collider2D> key = Tuple.Create(a, b);
                     now.Add(key);
                     if (!trigger) PushOut(a, ra, b, rb);
                     if (contacts.Contains(key)) continue;
@@ -103,12 +103,10 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (string key in contacts.Except(now).ToList())
+            foreach (Tuple<Collider2D, Collider2D> pair in contacts.Except(now).ToList())
             {
-                string[] ids = key.Split(':');
-                Collider2D a = cols.FirstOrDefault(c => c.GetHashCode().ToString() == ids[0]);
-                Collider2D b = cols.FirstOrDefault(c => c.GetHashCode().ToString() == ids[1]);
-                if (a != null && b != null && (a.isTrigger || b.isTrigger))
+                Collider2D a = pair.Item1, b = pair.Item2;
+                if (a.isActiveAndEnabled && b.isActiveAndEnabled && (a.isTrigger || b.isTrigger))
                 {
                     Send(a, "OnTriggerExit2D", b);
                     Send(b, "OnTriggerExit2D", a);
