@@ -197,7 +197,10 @@ namespace Player
             if (go.GetComponent<Rigidbody2D>() != null || go.GetComponent<Collider2D>() != null || go.GetComponent<Collider>() != null)
                 s += " pos=(" + F(go.transform.position.x) + ", " + F(go.transform.position.y) + ")";
             else if (go.GetComponent<Graphic>() != null || go.GetComponent<Selectable>() != null)
-                s += " at=(" + F(ScreenPoint(go).x) + ", " + F(ScreenPoint(go).y) + ")";
+            {
+                Vector2 at = ScreenPoint(go);
+                s += " at=(" + F(at.x) + ", " + F(at.y) + ")";
+            }
             if (Math.Abs(go.transform.localRotation.zAngle) > 0.5f) s += " angle=" + F(go.transform.localRotation.zAngle);
             if (go.tag != "Untagged") s += " tag=" + go.tag;
             if (go.layer != 0) s += " layer=" + go.layer;
