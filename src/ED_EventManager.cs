@@ -19,7 +19,7 @@ public class ED_EventManager : SingleFramework<ED_EventManager>
 
         for (int i = 0; i < lstMono.Count; i++)
         {
-            ED_IEventTrigger imono = lstMono[i].GetComponent<ED_IEventTrigger>();
+            ED_IEventTrigger imono = (ED_IEventTrigger)lstMono[i];
             // A code seen for the first time gets a new list.
             if (dicC_MonoBehaviours.ContainsKey(imono.ed_EventCodeEnum))
             {

@@ -13,9 +13,9 @@ namespace Tests
     public class Listener : MonoBehaviour, ED_IEventTrigger, IExecOrder, IMessageBaseReceive
     {
         public static List<string> heard = new List<string>();
-        public int order;
+        public int order, responses;
         public ED_EventCode ed_EventCodeEnum { get { return ED_EventCode.Test; } }
-        public void ResponseEvent(object[] data) { heard.Add(name + ":" + string.Join(",", data)); }
+        public void ResponseEvent(object[] data) { responses++; heard.Add(name + ":" + string.Join(",", data)); }
         public int ExecuteOrderNum { get { return order; } }
         public void UniteAwake() { heard.Add("awake " + order); }
         public void UniteStart() { heard.Add("start " + order); }
@@ -187,6 +187,12 @@ namespace Tests
             Engine.Reset();
             new GameObject("Bus").AddComponent<ED_EventManager>().TriggerEvent(ED_EventCode.Test, 1);
             Assert.Equal(2, Listener.heard.Count);
+
+            Engine.Reset();
+            GameObject both = new GameObject("L");
+            Listener first = both.AddComponent<Listener>(), second = both.AddComponent<OtherListener>();
+            new GameObject("Bus").AddComponent<ED_EventManager>().TriggerEvent(ED_EventCode.Test);
+            Assert.Equal(new[] { 1, 1 }, new[] { first.responses, second.responses });
         }
 
         [Fact]
