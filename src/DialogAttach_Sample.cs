@@ -13,6 +13,7 @@ public class DialogAttach_Sample : DialogAttach
         DialogControl dialogControl = SingleFrameworkWithPrefab<DialogControl>.Instance;
         dialogControl.dialogOpen();
         dialogControl.dialogFrame.dlg_EndConversition = AfterDialog;
+        dialogControl.dialogFrame.dlg_btnExitOnClick = btnExitOnclick;
         DialogRoleInfo roleA = new DialogRoleInfo(0, RoleName, ImgRole, "你好~|今天的任务完成了吗？|那就出发吧");
         DialogRoleInfo roleB = new DialogRoleInfo(1, "小白", null, "你好！|还没有呢");
         roleB.posFlag = 1;

@@ -195,8 +195,9 @@ public class DialogFrame : MonoBehaviour
         {
             return;
         }
-        // Skip discards every queued sentence except the last one, then shows that last sentence
-        // whole and ends the dialog.
+        // Skip discards every queued sentence except the last one, stops the word driver, then
+        // shows that last sentence whole and ends the dialog.
+        SingleFrameworkWithPrefab<DialogControl>.Instance.dialogTimerDrive_Word.DialogEnd();
         while (conversitionItem.queueSentence.Count > 1)
         {
             conversitionItem.queueSentence.Dequeue();
@@ -240,6 +241,10 @@ public class DialogFrame : MonoBehaviour
     private void BtnExitOnClick()
     {
         UnityEngine.Debug.Log("点击了离开按钮~~~");
+        if (dlg_btnExitOnClick != null)
+        {
+            dlg_btnExitOnClick();
+        }
     }
     #endregion
 

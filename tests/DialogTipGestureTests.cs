@@ -154,6 +154,16 @@ namespace Tests
         }
 
         [Fact]
+        public void DialogByWordSkipStopsTypingAtTheLastSentence()
+        {
+            Run("call /NPC_Word DialogAttach_Sample SelectRandomSentense");
+            Seconds(0.15f);
+            Run("click " + Frame + "panelTxt/Skip");
+            Seconds(1.5f);
+            Assert.Equal("那就出发吧", Content);
+        }
+
+        [Fact]
         public void DialogSkipsAnswersClosesAndRestoresThePanel()
         {
             Run("call /NPC_Sentence DialogAttach_Sample SelectRandomSentense");
@@ -167,7 +177,7 @@ namespace Tests
             Run("click " + Frame + "panelTxt/YesNo/Yes");
             Assert.True(Logged("对话结果: True"));
 
-            Run("call /NPC_Sentence DialogAttach_Sample btnExitOnclick");
+            Run("click " + Frame + "panelMenu/BtnExit");
             Assert.True(Active("/MainUI/NineCellAdaptCanvas/MainPager/MainPage/Row3"));
             Assert.False(Active("/MainUI/DialogControl/DialogFrame"));
             Run("call /MainUI/DialogControl DialogControl dialogOpen");
