@@ -49,6 +49,7 @@ public class ShowTip : SingleFrameworkWithPrefab<ShowTip>
     Image LoadingImage;
     Text textLoadingTip;//温馨提示
     Action actionLoadingEnd;
+    Tweener loadingTween;
     /// <summary>
     /// Seconds each progress-bar tween takes to reach a new value.
     /// </summary>
@@ -317,7 +318,7 @@ public class ShowTip : SingleFrameworkWithPrefab<ShowTip>
 
         // Each call starts a new tween from the current fill; several fast calls run overlapping
         // tweens on the same image.
-        DOTween.To(() => LoadingImage.fillAmount, (float process) => { LoadingImage.fillAmount = process; }, newProcess, updateProcessDuration);
+        loadingTween = DOTween.To(() => LoadingImage.fillAmount, (float process) => { LoadingImage.fillAmount = process; }, newProcess, updateProcessDuration);
     }
 
     public void EndLoading()
@@ -326,7 +327,11 @@ public class ShowTip : SingleFrameworkWithPrefab<ShowTip>
         {
             return;//Loading动效，没有在进行中，直接返回
         }
-        // Fill is reset to 0 at once, but a tween still running can write to it after this point.
+        // The running tween is stopped so it cannot write to the fill after it is reset to 0.
+        if (loadingTween != null)
+        {
+            loadingTween.Kill();
+        }
         isLoading = false;
         LoadingBGImage.gameObject.SetActive(false);
         LoadingImage.fillAmount = 0;

@@ -80,6 +80,13 @@ namespace Tests
             Assert.Equal(0, bar.fillAmount);
             Assert.False(Active(Root + "LoadingBG"));
             Assert.Equal(1, ended);
+
+            Tip.StartLoading("again");
+            Tip.UpdateLoadingProcess(0.8f);
+            Seconds(0.3f);
+            Tip.EndLoading();
+            Seconds(1);
+            Assert.Equal(0, bar.fillAmount);
         }
 
         [Fact]

@@ -32,6 +32,14 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t)
+        {
+            DOTween.tweens.Remove(t);
+        }
+    }
+
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
