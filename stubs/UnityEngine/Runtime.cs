@@ -34,7 +34,7 @@ namespace UnityEngine
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
         /// <summary>Set by the host; by default a folder of the user's local data.</summary>
         public static string persistentDataPath { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityStandIn");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "UnityStandIn");
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         public static void Quit()
         {
