@@ -184,12 +184,13 @@ public abstract class BasePager<T> : MonoBehaviour where T : BasePager<T>
     //系统调用函数
     private void InitAll()
     {
+        // Set first, so an InitComponent that reads PageGameObject does not start InitAll again.
+        isInited = true;
         //加载组件
         InitComponent();
         //绑定事件
         BindingEvent();
 
-        isInited = true;
         Add2DicPagersCool();
     }
     //显示页面

@@ -16,6 +16,8 @@ public class DelayExecute : SingleFramework<DelayExecute>
     public Dictionary<int, Coroutine> dicCoroutines = new Dictionary<int, Coroutine>();
 
     public Queue<DelayItem> DelayQueues = new Queue<DelayItem>();
+    // The loop that StartDelayQueues started last.
+    Coroutine coroutineQueues;
 
     public void EnQueue(DelayItem item)
     {
@@ -49,12 +51,13 @@ public class DelayExecute : SingleFramework<DelayExecute>
     /// </summary>
     public void StartDelayQueues()
     {
-        // Each call starts another loop that drains the same queue.
-        StartCoroutine(DelayToDoQueues());
+        // Each call starts another loop that drains the same queue. StopDelayQueues, which a loop
+        // also calls once the queue is empty, stops the latest one.
+        coroutineQueues = StartCoroutine(DelayToDoQueues());
     }
     public void StopDelayQueues()
     {
-        StopCoroutine(DelayToDoQueues());
+        StopCoroutine(coroutineQueues);
     }
 
     /// <summary>

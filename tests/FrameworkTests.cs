@@ -17,6 +17,19 @@ namespace Tests
         public override void BindingEvent() { }
     }
 
+    public class SelfReadingPager : BasePager<SelfReadingPager>
+    {
+        public int inits;
+        public GameObject found;
+        public override int pagerID { get { return 8; } }
+        public override void InitComponent()
+        {
+            if (++inits > 1) throw new System.Exception("InitComponent ran again");
+            found = PageGameObject;
+        }
+        public override void BindingEvent() { }
+    }
+
     /// <summary>The library's singletons, pages and timing helpers, as the game's scripts use them.</summary>
     public class FrameworkTests : TestBase
     {
@@ -61,6 +74,13 @@ namespace Tests
             new GameObject("OtherPage").transform.SetParent(other.transform);
             TestPager second = other.AddComponent<TestPager>();
             Assert.Throws<System.Exception>(() => second.CheckOrLoadObject());
+
+            GameObject reader = new GameObject("SelfReadingPager");
+            GameObject readerPage = new GameObject("SelfReadingPage");
+            readerPage.transform.SetParent(reader.transform);
+            SelfReadingPager selfReading = reader.AddComponent<SelfReadingPager>();
+            Assert.Same(readerPage, selfReading.PageGameObject);
+            Assert.Same(readerPage, selfReading.found);
         }
 
         [Fact]
@@ -87,6 +107,12 @@ namespace Tests
             Frames(2);
             Assert.Equal("until", done[3]);
             Assert.Empty(delay.dicCoroutines);
+
+            delay.EnQueue(new DelayItem(() => done.Add("stopped"), 1));
+            delay.StartDelayQueues();
+            delay.StopDelayQueues();
+            Seconds(1.5f);
+            Assert.DoesNotContain("stopped", done);
         }
 
         [Fact]
