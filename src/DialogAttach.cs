@@ -20,6 +20,8 @@ public class DialogAttach : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider col)
 	{
+		// Restores the panels hidden in BeforeDialog, as btnExitOnclick does.
+		ShowOrHide(true);
 		SingleFrameworkWithPrefab<DialogControl>.Instance.dialogClose();//觸發按鈕
 	}
 	

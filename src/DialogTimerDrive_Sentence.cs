@@ -45,6 +45,8 @@ public class DialogTimerDrive_Sentence : MonoBehaviour
     /// </summary>
     public void DialogStart()
     {
+        // A click left over from the last dialog's end must not skip the first sentence.
+        dialogFrame.IsClickFlag = false;
         DialogNext();
     }
     #endregion
@@ -102,12 +104,10 @@ public class DialogTimerDrive_Sentence : MonoBehaviour
     private void Update()
     {
         //每次点击都会跳转下一句
-        if (isStart&&dialogFrame.IsClickFlag&&dialogFrame.conversitionItem.queueSentence.Count!=0)
+        if (isStart&&dialogFrame.IsClickFlag)
         {
-            DialogNext();
-            // The last sentence was just dequeued, so the dialog ends as soon as it is displayed
-            // and no click is needed to close it.
-            if (dialogFrame.conversitionItem.queueSentence.Count == 0)
+            // A click on the last sentence finds the queue empty, and the dialog ends.
+            if (!DialogNext())
             {
                 dialogFrame.Func_EndDialog();
                 DialogEnd();
@@ -115,8 +115,8 @@ public class DialogTimerDrive_Sentence : MonoBehaviour
                 #region 结束对话的委托
                 if (dialogFrame.dlg_EndConversition != null)
                 {
-                    // dlg_EndConversition fires once, and only on the path where the queue empties
-                    // in Update.
+                    // dlg_EndConversition fires once, when a click finds no sentence left (after
+                    // Skip, on the next frame).
                     dialogFrame.dlg_EndConversition();
                 } 
                 #endregion

@@ -61,6 +61,8 @@ public class DialogTimerDrive_Word : MonoBehaviour
     /// </summary>
     public void DialogStart()
     {
+        // A click left over from the last dialog's end must not skip the first sentence.
+        dialogFrame.IsClickFlag = false;
         DialogNext();
     }
     #endregion

@@ -136,9 +136,18 @@ namespace Tests
             Assert.False(Logged("对话结束~~~"));
             Run("click " + Frame + "PanelButtonGoOn");
             Assert.Equal("那就出发吧", Content);
+            Assert.False(Logged("对话结束~~~"));
+            Run("click " + Frame + "PanelButtonGoOn");
             Assert.True(Logged("对话结束~~~"));
             Assert.False(Active(Frame + "panelTxt/Skip"));
             Assert.True(Active(Frame + "panelTxt/YesNo"));
+
+            SingleFrameworkWithPrefab<DialogControl>.Instance.CallDialog(true, false, null, new DialogRoleInfo(0, "老王", null, "再见"));
+            Frames(2);
+            Assert.Equal("再见", Content);
+            Assert.True(Active(Frame + "panelTxt/TeachHand"));
+            Run("click " + Frame + "PanelButtonGoOn");
+            Assert.False(Active(Frame + "panelTxt/YesNo"));
         }
 
         [Fact]
@@ -187,11 +196,12 @@ namespace Tests
             Run("click " + Frame + "panelMenu/BtnExit");
             Assert.True(Active("/MainUI/NineCellAdaptCanvas/MainPager/MainPage/Row3"));
             Assert.False(Active("/MainUI/DialogControl/DialogFrame"));
-            Run("call /MainUI/DialogControl DialogControl dialogOpen");
+            Run("call /NPC_Sentence DialogAttach_Sample SelectRandomSentense");
             Assert.True(Active("/MainUI/DialogControl/DialogFrame"));
             Run("move /Visitor 5 0");
             Frames(1);
             Assert.False(Active("/MainUI/DialogControl/DialogFrame"));
+            Assert.True(Active("/MainUI/NineCellAdaptCanvas/MainPager/MainPage/Row3"));
         }
 
         [Fact]
