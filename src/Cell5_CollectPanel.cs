@@ -51,8 +51,9 @@ public class Cell5_CollectPanel : MonoBehaviour {
 
     void Update()
     {
-        // The S key is a shortcut for the save button and saves the latest stroke in the same way.
-        if (Input.GetKeyDown(KeyCode.S))
+        // The S key is a shortcut for the save button and saves the latest stroke in the same way;
+        // an S typed into the name field is only a letter.
+        if (Input.GetKeyDown(KeyCode.S) && !inputField.isFocused)
         {
             DrawGesture.Instance.SaveNewRecognitionString(DrawGesture.Instance.LatelyRecognitionString);
         }

@@ -233,7 +233,8 @@ namespace Tests
             Assert.True(Active(Collect + "PanelCollect"));
             Run("click " + Collect + "PanelCollect/BtnStart");
             Assert.False(Logged("开始采集"));
-            Run("type " + Collect + "PanelCollect/InputName Hook", "click " + Collect + "PanelCollect/BtnStart");
+            Run("type " + Collect + "PanelCollect/InputName Hook", "key S", "click " + Collect + "PanelCollect/BtnStart");
+            NoErrors();
             Assert.Equal("开始采集 Hook 手势~~~", Get<Text>(Root + "TipBox/Tip").text);
             Run("drag /MainUI/DrawGesture 300 900 800 900 800 1300", "key S", "click " + Collect + "PanelCollect/BtnSave");
             Assert.EndsWith("保存成功~~~\n未保存,存在重复项了~~~", Get<Text>(Root + "TipBox/Tip").text);

@@ -29,7 +29,10 @@ namespace Player
                     case "click": Click(Find(w[1])); break;
                     case "drag": Drag(Find(w[1]), w.Skip(2).Select(v => float.Parse(v, inv)).ToArray()); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
-                    case "type": Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
+                    case "type":
+                        Click(Find(w[1]));
+                        Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
+                        break;
                     case "move":
                         Transform t = Find(w[1]).transform;
                         t.position = new Vector3(float.Parse(w[2], inv), float.Parse(w[3], inv), w.Length > 4 ? float.Parse(w[4], inv) : t.position.z);

@@ -93,6 +93,7 @@ namespace UnityEngine.EventSystems
         internal static void Reset()
         {
             over = pressed = dragged = null;
+            UnityEngine.UI.InputField.focused = null;
             dragging = moved = false;
         }
 
@@ -102,6 +103,7 @@ namespace UnityEngine.EventSystems
             Input.buttonDown = true;
             over = target;
             data = new PointerEventData { position = position, pressPosition = position };
+            UnityEngine.UI.InputField.focused = null;
             pressed = HandlerOf<IPointerDownHandler>(target);
             Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
             if (pressed == null) pressed = HandlerOf<IPointerClickHandler>(target);
@@ -280,6 +282,10 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
+        /// <summary>The field that a press selected last; a press anywhere else takes it away.</summary>
+        internal static InputField focused;
+        public bool isFocused { get { return focused == this; } }
+        public override void OnPointerDown(PointerEventData eventData) { focused = this; }
     }
 
     public class Scrollbar : Selectable
