@@ -58,6 +58,7 @@ public class C_Gradient : BaseMeshEffect
             uiVertex.color = Color.Lerp(StartColor, EndColor, max > min ? (pos - min) / (max - min) : 0);
             verList[i] = uiVertex;
         }
+        vh.Clear();
         vh.AddUIVertexTriangleStream(verList);
     }
 }

@@ -135,6 +135,8 @@ public class LetterSpacing : BaseMeshEffect
                 iOld++;
             }
         }
+        // The helper still holds the unshifted quads, which the shifted stream replaces.
+        vertexHelper.Clear();
         vertexHelper.AddUIVertexTriangleStream(verList);
     }
 }

@@ -145,8 +145,9 @@ namespace UnityEngine.UI
     {
         internal List<UIVertex> stream = new List<UIVertex>();
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(this.stream); }
-        /// <summary>The given triangles become the mesh.</summary>
-        public void AddUIVertexTriangleStream(List<UIVertex> verts) { stream = new List<UIVertex>(verts); }
+        public void Clear() { stream.Clear(); }
+        /// <summary>The given triangles are added to the mesh.</summary>
+        public void AddUIVertexTriangleStream(List<UIVertex> verts) { stream.AddRange(verts); }
     }
 
     public interface IMeshModifier { void ModifyMesh(VertexHelper vh); }
