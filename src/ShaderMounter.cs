@@ -39,7 +39,7 @@ public class ShaderMounter : SingleFramework<ShaderMounter>
     /// <param name="isSetObjActive"></param>
     public void SetSkinnedMeshRenderer(GameObject clone_pet_object, bool isSetObjActive)
     {
-        SkinnedMeshRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<SkinnedMeshRenderer>(true);
         for (int i = 0; i < smr.Length; i++)
         {
             if (isSetObjActive)
@@ -68,7 +68,7 @@ public class ShaderMounter : SingleFramework<ShaderMounter>
     /// <param name="isSetObjActive"></param>
     public void SetMeshRenderer(GameObject clone_pet_object, bool isSetObjActive)
     {
-        MeshRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<MeshRenderer>(true);
         for (int i = 0; i < smr.Length; i++)
         {
             if (isSetObjActive)
@@ -91,7 +91,7 @@ public class ShaderMounter : SingleFramework<ShaderMounter>
     /// <param name="isSetObjActive"></param>
     public void SetParticleSystemRenderer(GameObject clone_pet_object, bool isSetObjActive)
     {
-        ParticleSystemRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<ParticleSystemRenderer>();
+        ParticleSystemRenderer[] smr = clone_pet_object.transform.GetComponentsInChildren<ParticleSystemRenderer>(true);
         for (int i = 0; i < smr.Length; i++)
         {
             if (isSetObjActive)
@@ -115,7 +115,7 @@ public class ShaderMounter : SingleFramework<ShaderMounter>
     public void SetRenderer(GameObject clone_pet_object, bool isSetObjActive)
     {
         // Renderer is the base type, so this one pass covers mesh, skinned and particle renderers.
-        Renderer[] smr = clone_pet_object.transform.GetComponentsInChildren<Renderer>();
+        Renderer[] smr = clone_pet_object.transform.GetComponentsInChildren<Renderer>(true);
         for (int i = 0; i < smr.Length; i++)
         {
             if (isSetObjActive)

@@ -200,9 +200,7 @@ namespace Tests
             Assert.NotSame(Shader.Find("Standard"), Get<SkinnedMeshRenderer>("/Pet/Skin").materials[0].shader);
             pet.SetActive(false);
             mounter.SetRenderer(pet, true);
-            Assert.False(pet.activeSelf);
-            pet.SetActive(true);
-            mounter.SetRenderer(pet, true);
+            Assert.True(pet.activeSelf);
             Assert.Same(Shader.Find("Standard"), Get<SkinnedMeshRenderer>("/Pet/Skin").materials[0].shader);
             Assert.Same(mounter.CustomShaders[1], Get<ParticleSystemRenderer>("/Pet/Sparks").materials[0].shader);
             Assert.True(Get<ParticleSystemRenderer>("/Pet/Sparks").enabled);
