@@ -31,6 +31,11 @@ public class Func_Tag_Layer : MonoBehaviour
     {
         try
         {
+            // Setting layer -1 only logs an error, so an unknown name is refused here.
+            if (LayerMask.NameToLayer(layerName) == -1)
+            {
+                throw new Exception(layerName);
+            }
             if (isSetChildToo)//是否将子物体也一起设置
             {
                 for (int i = 0; i < obj.transform.childCount; i++)

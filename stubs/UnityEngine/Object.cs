@@ -75,8 +75,9 @@ namespace UnityEngine
             set
             {
                 if (value < 0 || value > 31)
-                    throw new UnityException("A game object can only be in one layer. The layer needs to be in the range [0...31]");
-                layerIndex = value;
+                    Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]");
+                else
+                    layerIndex = value;
             }
         }
         public bool activeSelf { get { return activeSelfFlag; } }
@@ -308,11 +309,6 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Rect rect { get { return new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y); } }
-    }
-
-    public class UnityException : Exception
-    {
-        public UnityException(string message) : base(message) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
