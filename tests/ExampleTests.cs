@@ -25,6 +25,7 @@ namespace Tests
         public void NumbersJumpThenShowTheirDigitsInGradient()
         {
             LoadExample();
+            Get<CNums>("/MainUI/CNums").ChangedNum(22002);
             Frames(20);
             Assert.True(Obj("/MainUI/CNums/Nums").transform.localPosition.y > 0);
             Assert.Equal("", Digits());
@@ -35,6 +36,9 @@ namespace Tests
             Assert.Equal((Color32)new Color(1, 0.9f, 0.2f), mesh[0].color);
             Assert.Equal((Color32)new Color(1, 0.4f, 0), mesh[1].color);
             Seconds(2);
+            Assert.Equal("22002", Digits());
+            Get<CNums>("/MainUI/CNums").ChangedNum(3445234);
+            Seconds(1);
             Assert.Equal("3445234", Digits());
         }
 
