@@ -41,9 +41,16 @@ public class Sample_Cool : Sprites_Cool<Sample_Cool>
             catch (Exception e)
             {
                 // On any failure, such as a duplicate sprite name, Over is never set, so this
-                // loader never completes the batch. A WWW error skips loading in the same way.
+                // loader never completes the batch.
                 SingleFrameworkWithPrefab<ShowTip>.Instance.ShowPanelMessage("error:" + e.Message, null, "提示信息", "朕知道了");
             }
         }
+        else
+        {
+            // A download error is shown, and the batch goes on without these sprites.
+            SingleFrameworkWithPrefab<ShowTip>.Instance.ShowPanelMessage("error:" + www.error, null, "提示信息", "朕知道了");
+            coroutineInfo.coroutineState = CoroutineState.Over;
+        }
+        www.Dispose();
     }
 }

@@ -122,7 +122,8 @@ namespace Tests
             Engine.Reset();
             LoadExample();
             Frames(10);
-            Assert.True(Active("/ShowTip/Canvas/Root/LoadingBG"));
+            Assert.False(Active("/ShowTip/Canvas/Root/LoadingBG"));
+            Assert.StartsWith("error:Couldn't open file", Get<Text>("/ShowTip/Canvas/Root/Panels/MaskBlock_Text/Panel/Content").text);
         }
 
         [Fact]

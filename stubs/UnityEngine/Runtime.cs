@@ -166,6 +166,8 @@ namespace UnityEngine
         }
 
         public AssetBundle assetBundle { get { return bytes == null ? null : new AssetBundle(bytes); } }
+
+        public void Dispose() { bytes = null; }
     }
 
     /// <summary>The stand-in's bundle format: a zip whose image files become Sprites named by their files.</summary>
