@@ -257,10 +257,10 @@ public class Func_FileHelper
 
         // The parent folder must already exist, because FileStream does not create folders.
         var fileStream = new System.IO.FileStream(fullPath, fileMode);
-        var sw = new System.IO.StreamWriter(fileStream);
+        var sw = new System.IO.StreamWriter(fileStream, encoding);
 
-        // StreamWriter writes UTF-8 by default. The encoding passed in is only round-tripped, so
-        // characters it cannot represent are replaced before writing.
+        // The text is written in the encoding passed in, the one ReadFromPersistentDataPath reads
+        // with; characters it cannot represent are replaced before writing.
         sw.Write(encoding.GetChars(encoding.GetBytes(content)), 0, encoding.GetChars(encoding.GetBytes(content)).Length);
         // Close flushes the buffered text. Without it, the text may never reach the file.
         sw.Close();

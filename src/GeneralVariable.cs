@@ -15,7 +15,7 @@ public class GeneralVariable
 #elif UNITY_ANDROID
             path = "jar:file://" + Application.dataPath + "!/assets/";
 #elif UNITY_IPHONE
-            path = Application.persistentDataPath+"/Raw/";
+            path = "file://" + Application.dataPath + "/Raw/";
 #endif
             return path;
         }

@@ -117,10 +117,9 @@ public class LogHelper
         {
             using (FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write))
             {
-                // ToString is called on the message, so a null message throws here after it has
-                // already reached the console. Each entry is UTF-8 and ends with "\n". The file is
-                // opened and closed on every call and created if it is missing.
-                byte[] data = Encoding.UTF8.GetBytes(str.ToString() + "\n");
+                // A null message gives an empty line. Each entry is UTF-8 and ends with "\n". The
+                // file is opened and closed on every call and created if it is missing.
+                byte[] data = Encoding.UTF8.GetBytes(str + "\n");
                 fs.Write(data, 0, data.Length);
             }
         }

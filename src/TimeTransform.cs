@@ -20,10 +20,9 @@ public class TimeTransform
     /// <returns></returns>
     public static double GetTimeSpanWithTimeNow(_TimeType timeType = _TimeType.Second)
     {
-        // The epoch is treated as UTC and shifted to local time, which matches DateTime.Now on the
-        // other side of the subtraction.
-        DateTime currentTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        TimeSpan timeDif = DateTime.Now - currentTime;
+        // Both sides are UTC, so the local offset, then and now, does not enter the difference.
+        DateTime currentTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        TimeSpan timeDif = DateTime.UtcNow - currentTime;
 
         switch (timeType)
         {
@@ -47,19 +46,19 @@ public class TimeTransform
     /// <returns></returns>
     public static DateTime GetTimeWithTimeSpan(double timeDif, _TimeType timeType = _TimeType.Second)
     {
-        // Returns local time. The unit must match the one used to produce timeDif. Values outside
-        // the enum give default(DateTime).
-        DateTime currentTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        // Returns local time, converted with the offset of the date reached. The unit must match the
+        // one used to produce timeDif. Values outside the enum give default(DateTime).
+        DateTime currentTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         switch (timeType)
         {
             case _TimeType.Second:
-                return currentTime.AddSeconds(timeDif);
+                return currentTime.AddSeconds(timeDif).ToLocalTime();
             case _TimeType.Minute:
-                return currentTime.AddMinutes(timeDif);
+                return currentTime.AddMinutes(timeDif).ToLocalTime();
             case _TimeType.hour:
-                return currentTime.AddHours(timeDif);
+                return currentTime.AddHours(timeDif).ToLocalTime();
             case _TimeType.Day:
-                return currentTime.AddDays(timeDif);
+                return currentTime.AddDays(timeDif).ToLocalTime();
         }
         return default(DateTime);
     }

@@ -106,6 +106,8 @@ namespace Tests
             Func_FileHelper.WriteToPersistentDataPath("short", "p.txt", FileMode.Create, Encoding.UTF8);
             Assert.Equal("short", Func_FileHelper.ReadFromPersistentDataPath("p.txt", Encoding.UTF8));
             Assert.Equal("", Func_FileHelper.ReadFromPersistentDataPath("none.txt", Encoding.UTF8));
+            Func_FileHelper.WriteToPersistentDataPath("café", "l.txt", FileMode.Create, Encoding.Latin1);
+            Assert.Equal("café", Func_FileHelper.ReadFromPersistentDataPath("l.txt", Encoding.Latin1));
             Func_FileHelper.Write_T_ToPersistentDataPath(new Score { best = 3, who = "b" }, "s.json", FileMode.Create, Encoding.UTF8);
             Assert.Equal("b", Func_FileHelper.Read_T_FromPersistentDataPath<Score>("s.json", Encoding.UTF8).who);
         }
@@ -136,8 +138,11 @@ namespace Tests
                 LogHelper.EnableLog = true;
                 LogHelper.isWriteLog = false;
                 LogHelper.LogError("four");
+                LogHelper.EnableLog = false;
+                LogHelper.isWriteLog = true;
+                LogHelper.Log(null);
                 Assert.Equal(new[] { "one", "Exception: InvalidOperationException: three", "Error: four" }, Engine.log);
-                Assert.Equal("one\ntwo\nSystem.InvalidOperationException: three\n", File.ReadAllText(LogHelper.path));
+                Assert.Equal("one\ntwo\nSystem.InvalidOperationException: three\n\n", File.ReadAllText(LogHelper.path));
             }
             finally
             {
@@ -170,11 +175,27 @@ namespace Tests
         [Fact]
         public void TimeSpansGoBothWaysInEachUnit()
         {
-            foreach (TimeTransform._TimeType unit in Enum.GetValues(typeof(TimeTransform._TimeType)))
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            // A zone on summer time now, which it did not keep on 1 January 1970.
+            bool north = TimeZoneInfo.FindSystemTimeZoneById("America/New_York").IsDaylightSavingTime(DateTime.UtcNow);
+            Environment.SetEnvironmentVariable("TZ", north ? "America/New_York" : "Australia/Sydney");
+            TimeZoneInfo.ClearCachedData();
+            try
             {
-                double span = TimeTransform.GetTimeSpanWithTimeNow(unit);
-                double half = new[] { 1, 60, 3600, 86400 }[(int)unit] / 2.0 + 1;
-                Assert.InRange((TimeTransform.GetTimeWithTimeSpan(span, unit) - DateTime.Now).TotalSeconds, -half, half);
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                Assert.InRange(TimeTransform.GetTimeSpanWithTimeNow() - now, -1, 2);
+                Assert.InRange((TimeTransform.GetTimeWithTimeSpan(now) - DateTime.Now).TotalSeconds, -2, 1);
+                foreach (TimeTransform._TimeType unit in Enum.GetValues(typeof(TimeTransform._TimeType)))
+                {
+                    double span = TimeTransform.GetTimeSpanWithTimeNow(unit);
+                    double half = new[] { 1, 60, 3600, 86400 }[(int)unit] / 2.0 + 1;
+                    Assert.InRange((TimeTransform.GetTimeWithTimeSpan(span, unit) - DateTime.Now).TotalSeconds, -half, half);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
             }
         }
 
