@@ -82,7 +82,7 @@ public class Loading : SingleFrameworkWithPrefab<Loading>
             }
             TopImg.sprite = QueueSprits.Dequeue();
             //判断一个是否足够
-            if (QueueSprits.Count > 1)
+            if (QueueSprits.Count > 0)
             {
                 BottomImg.sprite = QueueSprits.Dequeue();
             }

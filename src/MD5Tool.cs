@@ -9,6 +9,7 @@ public class MD5Tool
 
         MD5 md5 = new MD5CryptoServiceProvider();
         byte[] md5Bytes = md5.ComputeHash(byteStr);
+        md5.Dispose();
        
         // Hashes the UTF-8 bytes of str and gives 32 uppercase hex characters with the dashes
         // removed, unlike HashHelper's lowercase output.

@@ -11,8 +11,8 @@ public class MovingObjects : MonoBehaviour
 {
     public float runningSpeed = 2f;
 
-    // Start is called before the first frame update
-    void Start()
+    // OnEnable is called each time the object is enabled, so a reused object moves again
+    void OnEnable()
     {
         StartCoroutine(DORun());
     }

@@ -84,7 +84,7 @@ public abstract class SingleFrameworkWithPrefab<T> : MonoBehaviour where T : Sin
             if (instance.isSetDontDestoryOnLoad)
             {
                 DontDestroyOnLoad(instance.gameObject);
-                instance.isSetDontDestoryOnLoad = true;
+                instance.isSetDontDestoryOnLoad = false;
             }
 
             if (!instance.isInited)
