@@ -233,7 +233,6 @@ namespace Tests
         public void NumbersWithMoreDigitsThanImagesFail()
         {
             Load("Example");
-            Seconds(3.5f);
             Get<CNums>("/MainUI/CNums").ChangedNum(123456789);
             Seconds(1);
             Assert.True(Logged("Exception: InvalidOperationException"));

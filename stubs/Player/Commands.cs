@@ -30,8 +30,9 @@ namespace Player
                     case "drag": Drag(Find(w[1]), w.Skip(2).Select(v => float.Parse(v, inv)).ToArray()); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
                     case "type":
-                        Click(Find(w[1]));
-                        Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
+                        GameObject field = Find(w[1]);
+                        Click(field);
+                        field.GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
                         break;
                     case "move":
                         Transform t = Find(w[1]).transform;
