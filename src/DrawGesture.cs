@@ -138,7 +138,7 @@ public partial class DrawGesture : SingleFramework<DrawGesture>, IPointerDownHan
         return (int)(((Angel + 360f / 32) % 360) / (360f / 16));
     }
 
-    private int CalculateGesture8art(float Angel)
+    private int CalculateGesture8Part(float Angel)
     {
         // The 8-sector version: the 22.5° offset centres the sectors, so 0 is right, 2 is up
         // (90°), 4 is left and 6 is down.

@@ -288,7 +288,7 @@ namespace Tests
         {
             Load("Example");
             DrawGesture draw = DrawGesture.Instance;
-            Assert.Equal(new[] { 0, 1, 1, 2, 7, 0 }, new[] { 22.4f, 22.5f, 67.4f, 67.5f, 337.4f, 337.5f }.Select(a => (int)Private(draw, "CalculateGesture8art", a)));
+            Assert.Equal(new[] { 0, 1, 1, 2, 7, 0 }, new[] { 22.4f, 22.5f, 67.4f, 67.5f, 337.4f, 337.5f }.Select(a => (int)Private(draw, "CalculateGesture8Part", a)));
             List<int> noisy = new List<int> { 6, 6, 6, 3, 0, 0, 5 };
             Assert.Equal(new[] { 6, 0 }, (List<int>)Private(draw, "RemoveInvalid", noisy));
             draw.StartCollectionWithName("L2");

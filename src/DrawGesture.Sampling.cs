@@ -47,7 +47,7 @@ public partial class DrawGesture
                     // right-facing 0 code is added.
                     if (Direction != Vector3.zero)
                     {
-                        lstGesture.Add(CalculateGesture8art(GetAngelByTwoVector3(Direction)));
+                        lstGesture.Add(CalculateGesture8Part(GetAngelByTwoVector3(Direction)));
                     }
                 }
             }
