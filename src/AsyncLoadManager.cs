@@ -45,11 +45,11 @@ public  class AsyncLoadManager : SingleFramework<AsyncLoadManager>
         // Only one callback is kept. A later call replaces the earlier one.
         this.AllOverCallBack = allOverCallBack;
     }
-    object precessLock = new object();
+    object processLock = new object();
 
     public bool Add2PipeLine(CoroutineInfo coroutineInfo)
     {
-        lock (precessLock)
+        lock (processLock)
         {
             for (int i = 0; i < Instance.lstCoroutinePipeLine.Count; i++)
             {
@@ -68,7 +68,7 @@ public  class AsyncLoadManager : SingleFramework<AsyncLoadManager>
 
     public bool SingleOverThenCheck()
     {
-        lock (precessLock)
+        lock (processLock)
         {
             pipeLineOverCounter++;
             // The comparison is against entries registered so far, so the callback fires as soon

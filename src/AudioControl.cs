@@ -12,7 +12,7 @@ public class AudioControl : SingleFramework<AudioControl> {
     AudioSource audioSource_Victory;
     AudioSource audioSource_Defeated;
 
-    AudioSource Test_auidio;
+    AudioSource Test_audio;
 
     public override void Init() {
         audioSource_Bg = transform.GetChild(0).GetComponent<AudioSource>();
@@ -20,14 +20,14 @@ public class AudioControl : SingleFramework<AudioControl> {
         audioSource_Other = transform.GetChild(2).GetComponent<AudioSource>();
         audioSource_Victory = transform.GetChild(3).GetComponent<AudioSource>();
         audioSource_Defeated= transform.GetChild(4).GetComponent<AudioSource>();
-        Test_auidio= transform.GetChild(5).GetComponent<AudioSource>();
+        Test_audio= transform.GetChild(5).GetComponent<AudioSource>();
     }
 
     public void PlayTestAudio()
     {
-        if (Test_auidio != null)
+        if (Test_audio != null)
         {
-            Test_auidio.Play();
+            Test_audio.Play();
         }
     }
 

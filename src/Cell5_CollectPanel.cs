@@ -11,8 +11,8 @@ public class Cell5_CollectPanel : MonoBehaviour {
     private GameObject PanelCollect;
     private InputField inputField;
     private Button btnStartCollect;
-    private Button btnSaveGesutre;
-    private Button btnSo;
+    private Button btnSaveGesture;
+    private Button btnWriteINI;
 
 	// Use this for initialization
 	void Start () {
@@ -24,8 +24,8 @@ public class Cell5_CollectPanel : MonoBehaviour {
         PanelCollect = transform.GetChild(2).gameObject;
         inputField = PanelCollect.transform.GetChild(0).GetComponent<InputField>();
         btnStartCollect = PanelCollect.transform.GetChild(1).GetComponent<Button>();
-        btnSaveGesutre = PanelCollect.transform.GetChild(2).GetComponent<Button>();
-        btnSo = PanelCollect.transform.GetChild(3).GetComponent<Button>();
+        btnSaveGesture = PanelCollect.transform.GetChild(2).GetComponent<Button>();
+        btnWriteINI = PanelCollect.transform.GetChild(3).GetComponent<Button>();
         btnCollectSwitchPanel.onClick.AddListener(()=> {
             PanelCollect.SetActive(!PanelCollect.activeSelf);
         });
@@ -38,13 +38,13 @@ public class Cell5_CollectPanel : MonoBehaviour {
            }
            DrawGesture.Instance.StartCollectionWithName(inputField.text);
        });
-        btnSaveGesutre.onClick.AddListener(() =>
+        btnSaveGesture.onClick.AddListener(() =>
         {
             // SaveNewRecognitionString indexes DicGestures by the current collect name, so saving
             // before StartCollectionWithName has been called looks up a missing or null key.
             DrawGesture.Instance.SaveNewRecognitionString(DrawGesture.Instance.LatelyRecognitionString);
         });
-        btnSo.onClick.AddListener(()=> {
+        btnWriteINI.onClick.AddListener(()=> {
             DrawGesture.Instance.SaveGesturesToINI();
         });
     }

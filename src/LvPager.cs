@@ -36,7 +36,7 @@ public class LvPager : BasePager<LvPager> {
     private const string _str_Button_Btn_Pause = "LvPage/Cell2/Btn_Pause";
 
     //移动点板面
-    private RectTransform _RectTransfrom_MovePanel;
+    private RectTransform _RectTransform_MovePanel;
     private const string _str_GameObject_MovePanel = "LvPage/Cell5/Mask_Bg/MovePanel";
 
     /// <summary>
@@ -69,7 +69,7 @@ public class LvPager : BasePager<LvPager> {
     /// <summary> 
     /// 胜利结算界面
     /// </summary>
-    private Transform _Tranform_VictoryPanel;
+    private Transform _Transform_VictoryPanel;
     private const string _str_Image_VictoryPanel = "LvPage/VictoryPanel";
     //查看排名
     private Button _Button_Btn_V_Rank;
@@ -158,13 +158,13 @@ public class LvPager : BasePager<LvPager> {
         _Text_playedNumber = transform.Find(_str_Text_PlayedNumber).GetComponent<Text>();
         _Text_NowLevel = transform.Find(_str_Text_NowLevel).GetComponent<Text>();
         _Button_Btn_Pause = transform.Find(_str_Button_Btn_Pause).GetComponent<Button>();
-        _RectTransfrom_MovePanel = transform.Find(_str_GameObject_MovePanel).GetComponent<RectTransform>();
+        _RectTransform_MovePanel = transform.Find(_str_GameObject_MovePanel).GetComponent<RectTransform>();
         _Button_BeginGame = transform.Find(_str_Button_FirstPanel).GetComponent<Button>();
         _Transform_PausePanel = transform.Find(_str_Image_PausePanel);
         _Button_Btn_Voice = transform.Find(_str_Button_Btn_Voice).GetComponent<Button>();
         _Button_Btn_Continue = transform.Find(_str_Button_Btn_Continue).GetComponent<Button>();
         _Button_Btn_Home = transform.Find(_str_Button_Btn_Home).GetComponent<Button>();
-        _Tranform_VictoryPanel = transform.Find(_str_Image_VictoryPanel);
+        _Transform_VictoryPanel = transform.Find(_str_Image_VictoryPanel);
         _Button_Btn_V_Rank = transform.Find(_str_Button_Btn_V_Rank).GetComponent<Button>();
         _Button_Btn_V_NextLevel = transform.Find(_str_Button_Btn_V_NextLevel).GetComponent<Button>();
         _Button_Btn_V_Home = transform.Find(_str_Button_Btn_V_Home).GetComponent<Button>();
@@ -226,7 +226,7 @@ public class LvPager : BasePager<LvPager> {
 
         // Scrolls left by moveSpeed units per second so the speed does not depend on frame rate;
         // it stops once any of the four state flags blocks it.
-        _RectTransfrom_MovePanel.transform.localPosition -= new Vector3(Time.deltaTime * moveSpeed, 0, 0);
+        _RectTransform_MovePanel.transform.localPosition -= new Vector3(Time.deltaTime * moveSpeed, 0, 0);
     }
 
     /// <summary>
@@ -236,11 +236,11 @@ public class LvPager : BasePager<LvPager> {
         // Children 0 and the last one are left with their prefab colour. Each odd index picks a
         // new random colour and the even index after it reuses it, so bars come in same-coloured
         // pairs: with 6 children, 1 and 2 share one colour and 3 and 4 another.
-        for (int i = 1; i < _RectTransfrom_MovePanel.transform.childCount - 1; i++) {
+        for (int i = 1; i < _RectTransform_MovePanel.transform.childCount - 1; i++) {
             if (i % 2 != 0) {
                 _TempColor = ColorsHandler.instance.GetRandomColor();
             }
-            _RectTransfrom_MovePanel.transform.GetChild(i).GetComponent<Image>().color = _TempColor;
+            _RectTransform_MovePanel.transform.GetChild(i).GetComponent<Image>().color = _TempColor;
         }
     }
 
@@ -290,7 +290,7 @@ public class LvPager : BasePager<LvPager> {
         if (isSuccess) {
             //成功播放胜利音效
             SingleFramework<AudioControl>.Instance.PlayVictoryAudio();
-            _Tranform_VictoryPanel.gameObject.SetActive(true);
+            _Transform_VictoryPanel.gameObject.SetActive(true);
             // Child 0 is the layout with ads and child 1 the ad-free one; only the chosen one is
             // animated. Child 2 is turned off when the tween ends, so the buttons under it appear
             // only after the animation.
@@ -298,19 +298,19 @@ public class LvPager : BasePager<LvPager> {
             {//已移除广告
 
                 // Grows to 1.1 and settles back to 1 for a bounce, 1.3 seconds in total.
-                _Tranform_VictoryPanel.GetChild(1).DOScale(Vector3.one * 1.1f, 0.8f).OnComplete(() => {
-                    _Tranform_VictoryPanel.GetChild(1).DOScale(Vector3.one, 0.5f).OnComplete(() => {
-                        _Tranform_VictoryPanel.GetChild(2).gameObject.SetActive(false);
+                _Transform_VictoryPanel.GetChild(1).DOScale(Vector3.one * 1.1f, 0.8f).OnComplete(() => {
+                    _Transform_VictoryPanel.GetChild(1).DOScale(Vector3.one, 0.5f).OnComplete(() => {
+                        _Transform_VictoryPanel.GetChild(2).gameObject.SetActive(false);
                     });
                 });
             }
             else
             {//没有移除广告
 
-                _Tranform_VictoryPanel.GetChild(0).DOScale(Vector3.one * 1.1f, 0.8f).OnComplete(() =>
+                _Transform_VictoryPanel.GetChild(0).DOScale(Vector3.one * 1.1f, 0.8f).OnComplete(() =>
                 {
-                    _Tranform_VictoryPanel.GetChild(0).DOScale(Vector3.one, 0.5f).OnComplete(() => {
-                        _Tranform_VictoryPanel.GetChild(2).gameObject.SetActive(false);
+                    _Transform_VictoryPanel.GetChild(0).DOScale(Vector3.one, 0.5f).OnComplete(() => {
+                        _Transform_VictoryPanel.GetChild(2).gameObject.SetActive(false);
                     });
                 });
             }

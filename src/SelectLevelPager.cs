@@ -14,7 +14,7 @@ public class SelectLevelPager : BasePager<SelectLevelPager> , IPointerDownHandle
   public CanvasGroup _CanvasGroup_Select;
   Button _Button_Btn_Back2Home;
   const string _str_Button_Btn_Back2Home = "SelectLevelPage/Cell1/Btn_Back2Home";
-  RectTransform _Transform_Viewport;
+  RectTransform _RectTransform_Content;
   const string _str_RectTransform_Content = "SelectLevelPage/Cell5/ScrollView_Level/Viewport/Content";
   Transform _Transform_Image_1;
   const string _str_Image_Image_1 = "SelectLevelPage/Cell5/ScrollView_Level/Viewport/Content/Image_1";
@@ -35,7 +35,7 @@ public class SelectLevelPager : BasePager<SelectLevelPager> , IPointerDownHandle
   {
     _CanvasGroup_Select = transform.GetChild(0).GetComponent<CanvasGroup>();
     _Button_Btn_Back2Home = transform.Find(_str_Button_Btn_Back2Home).GetComponent<Button>();
-    _Transform_Viewport = transform.Find(_str_RectTransform_Content).GetComponent<RectTransform>();
+    _RectTransform_Content = transform.Find(_str_RectTransform_Content).GetComponent<RectTransform>();
     _Transform_Image_1 = transform.Find(_str_Image_Image_1);
     _Transform_Image_2 = transform.Find(_str_Image_Image_2);
 
@@ -127,11 +127,11 @@ public class SelectLevelPager : BasePager<SelectLevelPager> , IPointerDownHandle
   {
     // Content x above zero means the first page is in view, below zero the second; exactly zero
     // changes neither toggle.
-    if (_Transform_Viewport.localPosition.x > 0)
+    if (_RectTransform_Content.localPosition.x > 0)
     {
       _Toggle_Toggle_1.isOn = true;
     }
-    else if (_Transform_Viewport.localPosition.x < 0)
+    else if (_RectTransform_Content.localPosition.x < 0)
     {
       _Toggle_Toggle_2.isOn = true;
     }
@@ -156,14 +156,14 @@ public class SelectLevelPager : BasePager<SelectLevelPager> , IPointerDownHandle
     if (isCanDrag)
     {
       // 如果滑动距离大于拖动阈值，切换下一个位置
-      if (_Transform_Viewport.localPosition.x < 0)
+      if (_RectTransform_Content.localPosition.x < 0)
       {
         // Only a rightward swipe from the second page moves back; half the content width is one
         // page, since content holds both.
         if (eventData.position.x - beginDrag.x >= dragDistance)
         {
           isCanDrag = false;
-          _Transform_Viewport.DOLocalMoveX(_Transform_Viewport.localPosition.x + _Transform_Viewport.rect.width / 2, 0.5f).OnComplete(() =>
+          _RectTransform_Content.DOLocalMoveX(_RectTransform_Content.localPosition.x + _RectTransform_Content.rect.width / 2, 0.5f).OnComplete(() =>
           {
             isCanDrag = true;
             SetDragState();
@@ -171,12 +171,12 @@ public class SelectLevelPager : BasePager<SelectLevelPager> , IPointerDownHandle
         }
       }
 
-      if (_Transform_Viewport.localPosition.x > 0)
+      if (_RectTransform_Content.localPosition.x > 0)
       {
         if (eventData.position.x - beginDrag.x <= -dragDistance)
         {
           isCanDrag = false;
-          _Transform_Viewport.DOLocalMoveX(_Transform_Viewport.localPosition.x - _Transform_Viewport.rect.width / 2, 0.5f).OnComplete(() =>
+          _RectTransform_Content.DOLocalMoveX(_RectTransform_Content.localPosition.x - _RectTransform_Content.rect.width / 2, 0.5f).OnComplete(() =>
           {
             isCanDrag = true;
             SetDragState();

@@ -21,8 +21,8 @@ public class TimeTransform
     public static double GetTimeSpanWithTimeNow(_TimeType timeType = _TimeType.Second)
     {
         // Both sides are UTC, so the local offset, then and now, does not enter the difference.
-        DateTime currentTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        TimeSpan timeDif = DateTime.UtcNow - currentTime;
+        DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        TimeSpan timeDif = DateTime.UtcNow - unixEpoch;
 
         switch (timeType)
         {
@@ -48,17 +48,17 @@ public class TimeTransform
     {
         // Returns local time, converted with the offset of the date reached. The unit must match the
         // one used to produce timeDif. Values outside the enum give default(DateTime).
-        DateTime currentTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         switch (timeType)
         {
             case _TimeType.Second:
-                return currentTime.AddSeconds(timeDif).ToLocalTime();
+                return unixEpoch.AddSeconds(timeDif).ToLocalTime();
             case _TimeType.Minute:
-                return currentTime.AddMinutes(timeDif).ToLocalTime();
+                return unixEpoch.AddMinutes(timeDif).ToLocalTime();
             case _TimeType.hour:
-                return currentTime.AddHours(timeDif).ToLocalTime();
+                return unixEpoch.AddHours(timeDif).ToLocalTime();
             case _TimeType.Day:
-                return currentTime.AddDays(timeDif).ToLocalTime();
+                return unixEpoch.AddDays(timeDif).ToLocalTime();
         }
         return default(DateTime);
     }
