@@ -51,7 +51,7 @@ public  class AsyncLoadManager : SingleFramework<AsyncLoadManager>
     {
         lock (processLock)
         {
-            for (int i = 0; i < Instance.lstCoroutinePipeLine.Count; i++)
+            for (int i = 0; i < lstCoroutinePipeLine.Count; i++)
             {
                 // A repeated ID replaces the existing entry without raising pipeLineAllCounter.
                 if (lstCoroutinePipeLine[i].coroutineID == coroutineInfo.coroutineID)

@@ -74,8 +74,8 @@ public class AudioControl : SingleFramework<AudioControl> {
     /// 背景音乐
     /// </summary>
     public void PlayBGAudio() {
-        // Only isVoiceOn is checked, so with sound off the music is not started.
-        if (StaticPlayerPrefs.isVoiceOn&& StaticPlayerPrefs.isVoiceOn)
+        // With sound off the music is not started.
+        if (StaticPlayerPrefs.isVoiceOn)
         {
             audioSource_Bg.Play();
         }

@@ -89,7 +89,7 @@ public class CNums : MonoBehaviour
            for (int i = 0; i < onCount; i++)
            {
                Image img = queueOnItems.Dequeue();
-               img.gameObject.gameObject.SetActive(false);                           
+               img.gameObject.SetActive(false);                           
                queueOffItems.Enqueue(img);
            }
            for (int i = 0; i < NewValue.ToString().Length; i++)

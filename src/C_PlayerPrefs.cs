@@ -31,7 +31,7 @@ public class C_PlayerPrefs : SingleFramework<C_PlayerPrefs>
         // Keys become file names, so path separators, characters reserved in file names and commas
         // are rejected.
         Match match = Regex.Match(inputKey, @"[\\/:*?""<>|,]+");
-        while (match.Success)
+        if (match.Success)
         {
             // Throws instead of returning false, so this check never returns false.
             throw new Exception("C_PlayerPrefs的键不允许非法字符...");

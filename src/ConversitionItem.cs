@@ -27,7 +27,7 @@ public class ConversitionItem
 		}
 		// Splitting drains every role's queue, so a second call yields an empty conversation.
 		this.SplitConversition();
-		IsShowResultBtn = isShowResultBtn ? true : false;
+		IsShowResultBtn = isShowResultBtn;
 		this._dlg_Result = dlg_Result;
 	}
 

@@ -55,9 +55,7 @@ public class Func_Tag_Layer : MonoBehaviour
     //从场景中寻找物体，利用tag
     public static GameObject[] getObjsFromTagName(string tagName)
     {
-        GameObject[] gameObjects = null;
-        gameObjects = GameObject.FindGameObjectsWithTag(tagName);
-        return gameObjects;
+        return GameObject.FindGameObjectsWithTag(tagName);
     }
 
     static bool isHasTag(string tag)

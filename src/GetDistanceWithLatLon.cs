@@ -29,7 +29,7 @@ public class GetDistanceWithLatLon
 	}
 	private static double Rad(double d)
 	{
-		return d * Math.PI / (double)180.0;
+		return d * Math.PI / 180.0;
 	}
 
 }

@@ -45,7 +45,7 @@ public class PathSpawner : MonoBehaviour
             // at most one per frame.
             if (distanceBetweenLastSpawnedPathAndPlayer < 5)
             {
-                PathGameObject newPathGameObject = Instantiate(this.GetRandomPath()) as PathGameObject;
+                PathGameObject newPathGameObject = Instantiate(this.GetRandomPath());
                 Vector3 newPathGameObjectPosition = this.lastSpawnedPath.transform.position;
                 // Centre offset is half of each width: a 4-wide segment followed by a 6-wide one
                 // puts the new centre 2 + 3 = 5 units further along.

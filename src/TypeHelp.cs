@@ -7,7 +7,6 @@ public class TypeHelp
     {
         // Returns null when the name cannot be resolved. A name that is not assembly-qualified is
         // searched only in the calling assembly and mscorlib.
-        Type _Type = Type.GetType(TypeName);
-        return _Type;
+        return Type.GetType(TypeName);
     }
 }
